@@ -11,7 +11,7 @@ namespace Lanravia.DAL
     /// <summary>
     /// Data access for link channels. Channels carry no site id, so they are global.
     /// </summary>
-    public class WebInfoLinkChannelServices : MySystemDataServiceBase<WebInfoLinkChannel>
+    public partial class WebInfoLinkChannelServices : MySystemDataServiceBase<WebInfoLinkChannel>
     {
         //获取实体类对应的表名
         public static string TableName()

@@ -12,7 +12,7 @@ namespace Lanravia.DAL
 	/// Maps WebInfoLinkConfig to its table and wraps the shared write context with per-entity
 	/// helpers; every member is static except ModelCreating.
 	/// </summary>
-	public class WebInfoLinkConfigServices : MySystemDataServiceBase<WebInfoLinkConfig>
+	public partial class WebInfoLinkConfigServices : MySystemDataServiceBase<WebInfoLinkConfig>
 	{
 		/// <summary>
 		/// 获取数据表名
@@ -188,70 +188,11 @@ namespace Lanravia.DAL
 		}
 
 		/// <summary>
-		/// 添加
-		/// </summary>
-		public static long Insert(WebInfoLinkConfig model)
-		{
-			// Returns the ID filled in by the insert, or -1 when the insert reports failure, so
-			// callers must check for a negative value.
-			return WriteContext.InsertEntity<WebInfoLinkConfig>(model) ? model.ID : -1;
-		}
-
-		/// <summary>
-		/// 添加列表
-		/// </summary>
-		public static bool InsertList(IList<WebInfoLinkConfig> model)
-		{
-			return WriteContext.InsertListEntity<WebInfoLinkConfig>(model);
-		}
-
-		/// <summary>
-		/// 修改
-		/// </summary>
-		public static bool Update(WebInfoLinkConfig model)
-		{
-			return WriteContext.UpdateEntity<WebInfoLinkConfig>(model);
-		}
-
-		/// <summary>
 		/// 修改
 		/// </summary>
 		public static bool UpdateList(IList<WebInfoLinkConfig> model)
 		{
 			return WriteContext.UpdateListEntity<WebInfoLinkConfig>(model);
-		}
-
-		/// <summary>
-		/// 删除
-		/// </summary>
-		public static bool DeletebyId(long id)
-		{
-			// Deletes through a predicate, so an ID that matches no row deletes nothing.
-			return WriteContext.DeleteEntity<WebInfoLinkConfig>(model => model.ID == id);
-		}
-
-		/// <summary>
-		/// 删除列表
-		/// </summary>
-		public static bool DeleteList(IList<long> idlist)
-		{
-			// An empty idlist makes Contains match no row, so nothing is deleted.
-			return WriteContext.DeleteEntity<WebInfoLinkConfig>(model => idlist.Contains(model.ID));
-		}
-
-		/// <summary>
-		/// 根据ID获取model
-		/// </summary>
-		public static WebInfoLinkConfig GetModelbyId(long Id)
-		{
-			// Fetches at most one row ordered by ID; the list may be null or empty, and both cases
-			// return null.
-			IList<WebInfoLinkConfig> list = WebInfoLinkConfigServices.GetAllList(1, model => model.ID == Id, model => model.ID);
-			if (list != null && list.Count > 0)
-			{
-				return list[0];
-			}
-			return null;
 		}
 
 	}

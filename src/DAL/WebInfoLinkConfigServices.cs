@@ -8,16 +8,10 @@ namespace Lanravia.DAL
 {
     /// <summary>
     /// Data access for channel form settings. Its table is mapped in
-    /// WebInfoLinkServices.ModelCreating, so this override stays empty.
+    /// WebInfoLinkConfigServices.2.cs.
     /// </summary>
-    public class WebInfoLinkConfigServices : MySystemDataServiceBase<WebInfoLinkConfig>
+    public partial class WebInfoLinkConfigServices : MySystemDataServiceBase<WebInfoLinkConfig>
     {
-        //Fluent API方式配置数据库模型结构
-        public override void ModelCreating(DbModelBuilder builder)
-        {
-
-        }
-
         /// <summary>
         /// //插入数据
         /// </summary>

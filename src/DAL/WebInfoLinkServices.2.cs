@@ -11,15 +11,8 @@ using Lanravia.MySystemData;
 
 namespace Lanravia.DAL
 {
-    public class WebInfoLinkServices: MySystemDataServiceBase<WebInfoLink>
+    public partial class WebInfoLinkServices: MySystemDataServiceBase<WebInfoLink>
     {
-        public static string TableName()
-        {
-            // The table name is resolved from the entity type name through LinkChannelTypeManager,
-            // so renaming the WebInfoLink class changes the table it maps to.
-            return LinkChannelTypeManager.GetTable(typeof(WebInfoLink).Name);
-        }
-
         public override void ModelCreating(DbModelBuilder builder)
         {
             builder.Entity<WebInfoLink>().ToTable(TableName());
@@ -91,49 +84,10 @@ namespace Lanravia.DAL
                     ;
         }
 
-        public static long Insert(WebInfoLink model)
-        {
-            // On failure the caller gets -1, never a partial id; on success ID is read after the
-            // insert so it holds the value the write assigned.
-            return WriteContext.InsertEntity<WebInfoLink>(model) ? model.ID : -1;
-        }
-        public static bool InsertList(IList<WebInfoLink> list)
-        {
-            return WriteContext.InsertListEntity<WebInfoLink>(list);
-        }
-
-        public static bool Update(WebInfoLink model)
-        {
-            return WriteContext.UpdateEntity<WebInfoLink>(model);
-        }
-
         public static bool UpdateList(IList<WebInfoLink> list)
         {
             return WriteContext.UpdateListEntity<WebInfoLink>(list);
         }
 
-        public static bool DeletebyId(long id)
-        {
-            return WriteContext.DeleteEntity<WebInfoLink>(model => model.ID == id);
-        }
-
-        public static bool DeleteList(IList<long> idlist)
-        {
-            // An empty id list matches no rows.
-            return WriteContext.DeleteEntity<WebInfoLink>(model => idlist.Contains(model.ID));
-        }
-
-        public static WebInfoLink GetModelbyId(long Id)
-        {
-            // Fetches at most one row matching the id; an unknown id yields null rather than an
-            // exception.
-            var list = GetAllList(1, model => model.ID == Id, model => model.ID, false);
-            if (list != null && list.Count > 0)
-            {
-                return list.First();
-            }
-
-            return null;
-        }
     }
 }

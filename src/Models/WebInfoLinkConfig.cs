@@ -4,8 +4,7 @@ using System;
 namespace Lanravia.Models
 {
     /// <summary>
-    /// Form field settings for one link channel. Only the table, key, LinkChannelId and Pid are
-    /// mapped in WebInfoLinkServices; the remaining columns follow the conventions.
+    /// Form field settings for one link channel, mapped in WebInfoLinkConfigServices.
     /// </summary>
     [Serializable]
     public class WebInfoLinkConfig : IModels

@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Http;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace Lanravia
+{
+    /// <summary>
+    /// 程序启动：注册路由，建库并确保默认站点
+    /// </summary>
+    public class MvcApplication : HttpApplication
+    {
+        protected void Application_Start()
+        {
+            GlobalConfiguration.Configure(config =>
+            {
+                config.Routes.MapHttpRoute("DefaultApi", "api/{webId}/{controller}/{action}");
+            });
+            RouteTable.Routes.MapRoute("Manager", "Manager/{webId}/{controller}/{action}");
+            WebInfoManager.GetWebInfoList();
+        }
+    }
+}
