@@ -1,0 +1,4 @@
+using Xunit;
+
+// The tests share one database file.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
