@@ -83,7 +83,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="groupName"></param>
         /// <returns></returns>
-        public static UIContextBase.FormValidator GetFormValidator(string groupName)
+        public static UIContextBase.FormValidator GetFormValidator(string groupName = "1")
         {
             return UIContextBase.SimpleFormValidator("基本信息", "WebInfoLinkConfigGetFormValidator")
                    .SetGroup(groupName)

@@ -51,5 +51,13 @@ namespace Lanravia
         {
             return webInfo != null;
         }
+
+        /// <summary>
+        /// 共用分类配置的站点标识：站点之间共用分类类型，返回传入的标识
+        /// </summary>
+        public static long GetRealChannelTypeWebId(long webId)
+        {
+            return webId;
+        }
     }
 }

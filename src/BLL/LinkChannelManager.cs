@@ -92,7 +92,7 @@ namespace Lanravia.BLL
         /// 检查
         /// </summary>
         /// <returns></returns>
-        public static UIContextBase.FormValidator GetFormValidator(string groupName)
+        public static UIContextBase.FormValidator GetFormValidator(string groupName = "1")
         {
             return UIContextBase.SimpleFormValidator
                 ("基本信息", LinkChannelManager.Command + "GetFormValidator")

@@ -78,7 +78,7 @@ namespace Lanravia.BLL
         /// <param name="linkChannelId">当前ModClassId</param>
         /// <param name="groupName">当前组名称</param>
         /// <returns></returns>
-        public static FormValidator GetFormValidator(long webId, long linkChannelId, string groupName)
+        public static FormValidator GetFormValidator(long webId, long linkChannelId, string groupName = "1")
         {
             var cacheLinkChannel = LinkChannelManager.GetModelbyCacheId(linkChannelId);
             // The validator key includes both site and channel, because the set of fields differs

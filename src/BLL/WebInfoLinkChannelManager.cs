@@ -84,7 +84,7 @@ namespace Lanravia.BLL
         /// </summary>
         /// <param name="groupName">分组名</param>
         /// <returns>表单实例</returns>
-        public static UIContextBase.FormValidator GetFormValidator(string groupName)
+        public static UIContextBase.FormValidator GetFormValidator(string groupName = "1")
         {//添加和修改通用表单
             // Add and edit share this one form, so a change to a rule here applies to both Insert
             // and Update.

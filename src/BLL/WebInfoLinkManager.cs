@@ -71,7 +71,7 @@ namespace Lanravia.BLL
         }
 
 
-        public static UIContextBase.FormValidator GetFormValidator(long linkChannelId, string groupName)
+        public static UIContextBase.FormValidator GetFormValidator(long linkChannelId, string groupName = "1")
         {
 
             return WebInfoLinkConfigManager.GetCreatFormValidator(linkChannelId, groupName);

@@ -46,6 +46,11 @@ namespace Lanravia.MySystemData
         }
     }
 
+}
+
+// 管理类和数据服务都在 Lanravia 之下，在这里找这些扩展
+namespace Lanravia
+{
     public static class PropertyHelper
     {
         /// <summary>
