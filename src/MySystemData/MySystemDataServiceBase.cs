@@ -47,7 +47,7 @@ namespace Lanravia.MySystemData
             using (var db = new MySystemDbContext())
             {
                 var query = Where(db, linqWhere);
-                doCount = query.LongCount();
+                doCount = query.Count(); // LongCount 会生成 SQLite 没有的 BigCount
                 var ordered = Order(query, linqOrder);
                 if (pageIndex < 1) pageIndex = 1;
                 if (pageSize > 0) ordered = ordered.Skip((pageIndex - 1) * pageSize).Take(pageSize);
@@ -77,7 +77,7 @@ namespace Lanravia.MySystemData
         {
             using (var db = new MySystemDbContext())
             {
-                return Where(db, linqWhere).LongCount();
+                return Where(db, linqWhere).Count();
             }
         }
 
