@@ -17,7 +17,7 @@ namespace Lanravia
         /// <summary>
         /// 返回成功数、失败数
         /// </summary>
-        public abstract (long, long) Change();
+        public abstract (long countSuccess, long countFail) Change();
 
         /// <summary>
         /// 移动一个文件到 根目录/上传类型/记录ID/ 下；已在根目录下的路径不变；文件不存在时失败并保留原路径

@@ -51,9 +51,8 @@ namespace Lanravia.BLL
 
                         // The stored value is written back even when the conversion fails.
                         var (success, result) = ChangeDotNetControl(wuaItem.DoNetControl, wac.Get(wuaItem.Name, ""), wac.ID);
-                        // The flag keeps only the outcome of the last field, so a link whose
-                        // earlier fields changed but whose last field failed is not saved.
-                        change = success;
+                        // The link is saved when any of its fields moved, whatever the later fields do.
+                        change |= success;
                         wac.Set(wuaItem.Name, result);
 
                         if (success)
