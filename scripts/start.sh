@@ -3,8 +3,11 @@
 # Ports come from deploy/start.conf (HTTP_PORT and FASTCGI_PORT may also be set in the environment).
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+ENV_HTTP_PORT="${PORT:-${HTTP_PORT:-}}"
+ENV_FASTCGI_PORT="${FASTCGI_PORT:-}"
 source "$ROOT/deploy/start.conf"
-HTTP_PORT="${PORT:-$HTTP_PORT}"
+HTTP_PORT="${ENV_HTTP_PORT:-$HTTP_PORT}"
+FASTCGI_PORT="${ENV_FASTCGI_PORT:-$FASTCGI_PORT}"
 SITE="$ROOT/site"
 RUN="$ROOT/run"
 [ -f "$SITE/bin/Lanravia.Link.dll" ] || dotnet build "$ROOT/src/Lanravia.Link.csproj" -nologo -v q

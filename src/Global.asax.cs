@@ -20,5 +20,11 @@ namespace Lanravia
             RouteTable.Routes.MapRoute("Manager", "Manager/{webId}/{controller}/{action}");
             WebInfoManager.GetWebInfoList();
         }
+
+        protected void Application_PostAuthenticateRequest()
+        {
+            // 登录的管理员（stubs/SignInStandIn.cs 代替系统的登录）
+            SignInStandIn.SignIn(Context);
+        }
     }
 }

@@ -211,10 +211,9 @@ namespace Lanravia.Controllers
             // it.
             if (!string.IsNullOrWhiteSpace(model.Title)) where = where.And(li => li.Title.Contains(model.Title));
             where = where.And(li => li.WebInfoId == webId);
-            // The channel list is fetched through GetAllList with 0 as its first argument and
-            // sorted by ID. pageCount is never assigned here, so 0 is what goes into the result
-            // JSON.
-            var list = LinkChannelManager.GetAllList(0, where, m => m.ID, false);
+            // The channel list is fetched one page at a time, sorted by ID; GetAllList fills
+            // pageCount with the total.
+            var list = LinkChannelManager.GetAllList(pageSize, pageIndex, out pageCount, m => m.ID, false, where);
             result.Set(true, 0, "获取数据成功！", LinkChannelManager.GetGrid().ToResultJson(pageIndex, pageCount, list), false);
             return result.SetCurrentPostLang();
         }
@@ -230,9 +229,9 @@ namespace Lanravia.Controllers
             //验证登录
             AuthorizeIdentity<PermissionsAdmin> admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             LinkChannel model = new LinkChannel();
-            // A channel edit binds no site id from this method. Only the posted id and the
-            // validator fields are set.
+            // The site comes from the route, so the duplicate-title check looks in this site.
             model.ID = PostHelper.GetLong("id", 0);
+            model.WebInfoId = webId;
             string alog = $"修改链接栏目管理[ID:{model.ID.ToString()}]";
             UI.GetPostValue(model, LinkChannelManager.GetFormValidator("1").formValidatorArray);
             result = LinkChannelManager.Update(model);
@@ -363,7 +362,8 @@ namespace Lanravia.Controllers
             string alog = $"修改通用栏目链接管理[ID:{model.ID.ToString()}]";
             UI.GetPostValue(model, WebInfoLinkManager.GetFormValidator(model.LinkChannelId, "1").formValidatorArray);
             
-            // Update receives only the model, with no webId argument.
+            // Update receives only the model, with no webId argument: the site goes in the model.
+            model.WebInfoId = webId;
             result = WebInfoLinkManager.Update(model);
             if (result.success)
             {
@@ -583,9 +583,8 @@ namespace Lanravia.Controllers
             // The only filter here is the blank-checked title. No site scope is added to the
             // expression.
             if (!string.IsNullOrWhiteSpace(model.Title)) where = where.And(li => li.Title.Contains(model.Title));
-            // This is fetched with 0 as the first argument and sorted by ID. pageCount stays 0 in
-            // the result JSON.
-            var list = WebInfoLinkChannelManager.GetAllList(0, where, m => m.ID, false);
+            // Fetched one page at a time, sorted by ID; GetAllList fills pageCount with the total.
+            var list = WebInfoLinkChannelManager.GetAllList(pageSize, pageIndex, out pageCount, m => m.ID, false, where);
             result.Set(true, 0, "获取数据成功！", WebInfoLinkChannelManager.GetGrid().ToResultJson(pageIndex, pageCount, list), false);
             return result.SetCurrentPostLang();
         }

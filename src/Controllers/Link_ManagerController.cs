@@ -1,5 +1,4 @@
 using Lanravia.BLL;
-using Lanravia.Job;
 using Lanravia.Models;
 using System;
 using System.Collections.Generic;

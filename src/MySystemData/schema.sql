@@ -92,3 +92,14 @@ CREATE TABLE webinfolinkconfig (
     AddTime datetime NOT NULL DEFAULT CURRENT_TIMESTAMP,
     AddIp nvarchar(50) NOT NULL DEFAULT ''
 );
+CREATE TABLE permissionslog (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    Type nvarchar(100) NOT NULL DEFAULT '',
+    AdminId integer NOT NULL DEFAULT 0,
+    UserName nvarchar(100) NOT NULL DEFAULT '',
+    Name nvarchar(100) NOT NULL DEFAULT '',
+    Message text NOT NULL DEFAULT '',
+    Data text NOT NULL DEFAULT '',
+    AddTime datetime NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    AddIp nvarchar(50) NOT NULL DEFAULT ''
+);

@@ -55,6 +55,17 @@ namespace Lanravia
         }
 
         /// <summary>
+        /// 按当前请求的站点的提示翻译表（WebInfo.AlertTranslate）翻译提示信息；返回自身
+        /// </summary>
+        public ResultModel SetCurrentPostLang()
+        {
+            var webId = SystemUIHelper.CurrentWebId();
+            var webInfo = webId > 0 ? WebInfoManager.GetModelbyCacheId(webId) : null;
+            if (webInfo != null) showMessage = TranslateHelper.GetTable(webInfo.AlertTranslate).Translate(showMessage);
+            return this;
+        }
+
+        /// <summary>
         /// 改为另一操作名称
         /// </summary>
         public ResultModel Set(string command)

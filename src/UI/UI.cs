@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Web;
 using static Lanravia.UIContextBase;
 
 namespace Lanravia
@@ -25,6 +26,27 @@ namespace Lanravia
                 pi.SetValue(target, pi.GetValue(source));
             }
             return target;
+        }
+
+        /// <summary>
+        /// 把当前请求提交的表单中表单项列出的字段（名称不区分大小写）按属性类型写入 model；没有提交的字段不变
+        /// </summary>
+        public static T GetPostValue<T>(T model, IEnumerable<FormValidatorItem> items)
+        {
+            var form = HttpContext.Current?.Request?.Form;
+            if (model == null || items == null || form == null) return model;
+            foreach (var item in items)
+            {
+                if (item == null || string.IsNullOrEmpty(item.name)) continue;
+                var value = form[item.name];
+                var pi = ObjectExtensions.GetProperty(model, item.name);
+                if (value == null || pi == null) continue;
+                var type = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                // 枚举中有只差大小写的名称（text、Text），先按原样匹配
+                if (type.IsEnum && System.Enum.IsDefined(type, value)) model.Set(item.name, System.Enum.Parse(type, value));
+                else model.Set(item.name, value);
+            }
+            return model;
         }
 
         /// <summary>

@@ -86,6 +86,33 @@ namespace Lanravia
             }
 
             /// <summary>
+            /// 站点语言
+            /// </summary>
+            public string language { get; set; } = string.Empty;
+            public string searchButtonTitle { get; set; } = "搜索";
+            /// <summary>
+            /// 列表脚本提示信息的翻译表（原文 → 译文）
+            /// </summary>
+            public Dictionary<string, string> alertTranslate { get; set; } = new Dictionary<string, string>();
+
+            /// <summary>
+            /// 按站点的翻译表（JSON 对象：原文 → 译文）翻译搜索条件、按钮、列的文字和提示信息；表为空时不变
+            /// </summary>
+            public FlexiGrid SetLanguage(string language, string searchTranslate, string buttonTranslate, string gridTranslate, string alertTranslate)
+            {
+                this.language = language ?? string.Empty;
+                var search = TranslateHelper.GetTable(searchTranslate);
+                foreach (var m in searches) m.title = search.Translate(m.title);
+                searchButtonTitle = search.Translate(searchButtonTitle);
+                var button = TranslateHelper.GetTable(buttonTranslate);
+                foreach (var m in buttons) m.title = button.Translate(m.title);
+                var grid = TranslateHelper.GetTable(gridTranslate);
+                foreach (var m in columns) m.title = grid.Translate(m.title);
+                this.alertTranslate = TranslateHelper.GetTable(alertTranslate);
+                return this;
+            }
+
+            /// <summary>
             /// 列表接口返回的内容：页码、总数和每行的单元格（按列的顺序由各列的函数求值）
             /// </summary>
             public GridResultJson ToResultJson<T>(int pageIndex, long total, IList<T> rows)
@@ -143,7 +170,7 @@ namespace Lanravia
             /// <summary>
             /// 表单项，按加入顺序
             /// </summary>
-            public List<FormValidatorItem> formValidatorArray { get; } = new List<FormValidatorItem>();
+            public List<FormValidatorItem> formValidatorArray { get; private set; } = new List<FormValidatorItem>();
 
             public FormValidator SetGroup(string group)
             {
@@ -162,6 +189,58 @@ namespace Lanravia
             public FormValidatorItem[] GetFormValidatorItemArray()
             {
                 return formValidatorArray.ToArray();
+            }
+
+            /// <summary>
+            /// 表单提交到的接口（controller/action），postParam 附加在地址后
+            /// </summary>
+            public string postController { get; set; }
+            public string postAction { get; set; }
+            public string postParam { get; set; }
+            /// <summary>
+            /// 站点语言
+            /// </summary>
+            public string language { get; set; } = string.Empty;
+            public string submitTitle { get; set; } = "提交";
+
+            /// <summary>
+            /// 设置提交的接口；返回副本（管理类缓存的表单不被改动）
+            /// </summary>
+            public FormValidator SetPostFormValidator(string controller, string action, string param)
+            {
+                var copy = Copy();
+                copy.postController = controller;
+                copy.postAction = action;
+                copy.postParam = param;
+                return copy;
+            }
+
+            /// <summary>
+            /// 按站点的翻译表（JSON 对象：原文 → 译文）翻译标题和提示；表为空时不变。返回副本
+            /// </summary>
+            public FormValidator SetLanguage(string language, string translate)
+            {
+                var copy = Copy();
+                copy.language = language ?? string.Empty;
+                var table = TranslateHelper.GetTable(translate);
+                copy.title = table.Translate(copy.title);
+                copy.submitTitle = table.Translate(copy.submitTitle);
+                foreach (var m in copy.formValidatorArray)
+                {
+                    m.title = table.Translate(m.title);
+                    // Datalist 的提示为 "是的文字|否的文字"
+                    m.onShow = string.Join("|", (m.onShow ?? "").Split('|').Select(table.Translate));
+                    m.onFocus = table.Translate(m.onFocus);
+                    m.onEmpty = table.Translate(m.onEmpty);
+                }
+                return copy;
+            }
+
+            private FormValidator Copy()
+            {
+                var copy = (FormValidator)MemberwiseClone();
+                copy.formValidatorArray = formValidatorArray.Select(m => m.Copy()).ToList();
+                return copy;
             }
 
             /// <summary>
@@ -274,6 +353,11 @@ namespace Lanravia
             {
                 this.display = display;
                 return this;
+            }
+
+            internal FormValidatorItem Copy()
+            {
+                return (FormValidatorItem)MemberwiseClone();
             }
 
             /// <summary>
