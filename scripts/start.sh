@@ -21,7 +21,8 @@ TMPDIR="$RUN/tmp" LD_LIBRARY_PATH="$SITE/bin" MONO_IOMAP=all nohup fastcgi-mono-
 echo $! > "$RUN/fastcgi.pid"
 nginx -c "$RUN/nginx.conf" -p "$RUN"
 for i in $(seq 1 60); do
-    curl -s -o /dev/null "http://127.0.0.1:$HTTP_PORT/" && break
+    # nginx answers 502 until fastcgi-mono-server4 listens
+    case "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$HTTP_PORT/")" in 000|502) ;; *) break ;; esac
     sleep 1
 done
 echo "Serving on http://127.0.0.1:$HTTP_PORT/Manager/1/Link_Manager/LinkList"
