@@ -3,8 +3,11 @@
 # Ports come from deploy/start.conf (HTTP_PORT and FASTCGI_PORT may also be set in the environment).
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+ENV_HTTP_PORT="${PORT:-${HTTP_PORT:-}}"
+ENV_FASTCGI_PORT="${FASTCGI_PORT:-}"
 source "$ROOT/deploy/start.conf"
-HTTP_PORT="${PORT:-$HTTP_PORT}"
+HTTP_PORT="${ENV_HTTP_PORT:-$HTTP_PORT}"
+FASTCGI_PORT="${ENV_FASTCGI_PORT:-$FASTCGI_PORT}"
 SITE="$ROOT/site"
 RUN="$ROOT/run"
 [ -f "$SITE/bin/Lanravia.Link.dll" ] || dotnet build "$ROOT/src/Lanravia.Link.csproj" -nologo -v q
@@ -18,7 +21,8 @@ TMPDIR="$RUN/tmp" LD_LIBRARY_PATH="$SITE/bin" MONO_IOMAP=all nohup fastcgi-mono-
 echo $! > "$RUN/fastcgi.pid"
 nginx -c "$RUN/nginx.conf" -p "$RUN"
 for i in $(seq 1 60); do
-    curl -s -o /dev/null "http://127.0.0.1:$HTTP_PORT/" && break
+    # nginx answers 502 until fastcgi-mono-server4 listens
+    case "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$HTTP_PORT/")" in 000|502) ;; *) break ;; esac
     sleep 1
 done
 echo "Serving on http://127.0.0.1:$HTTP_PORT/Manager/1/Link_Manager/LinkList"
