@@ -106,9 +106,11 @@ namespace Lanravia.Tests
         [Fact]
         public void DefaultSiteAppearsOnce()
         {
+            var count = WebInfoServices.GetCount();
             WebInfoManager.GetWebInfoList();
-            Assert.Single(WebInfoManager.GetWebInfoList());
-            Assert.Equal(1, WebInfoServices.GetCount());
+            Assert.Equal(count, WebInfoServices.GetCount());
+            Assert.Single(WebInfoServices.GetAllList(0, m => m.Name == "默认站点"));
+            Assert.Equal("默认站点", WebInfoManager.GetWebInfoList()["1"]);
         }
     }
 }

@@ -21,6 +21,8 @@ namespace Lanravia.Tests
                 var run = Path.GetDirectoryName(Folder);
                 if (Directory.Exists(run)) Directory.Delete(run, true);
                 Directory.CreateDirectory(Folder);
+                // as the program's start does: the database and its default site
+                WebInfoManager.GetWebInfoList();
                 ready = true;
             }
         }
