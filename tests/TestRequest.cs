@@ -39,6 +39,8 @@ namespace Lanravia.Tests
         {
             var context = new HttpContext(new TestRequest(path, query, form));
             ConfigSystem.SetValue(null, OwnConfig);
+            // the site id of the route (Manager/{webId}/... or api/{webId}/...)
+            context.Request.RequestContext.RouteData.Values["webId"] = path.Split('/')[2];
             if (menus != null && menus.Length > 0)
             {
                 var admin = new PermissionsAdmin { ID = 7, UserName = "tester", Name = "测试", Menus = menus.ToList() };

@@ -58,7 +58,8 @@ namespace Lanravia
                 return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
             if (t.IsInstanceOfType(value)) return value;
             var s = Convert.ToString(value, CultureInfo.InvariantCulture).Trim();
-            if (t.IsEnum) return System.Enum.Parse(t, s, true);
+            // 枚举中有只差大小写的名称（text、Text），先按原样匹配
+            if (t.IsEnum) return System.Enum.Parse(t, s, !System.Enum.IsDefined(t, s));
             if (t == typeof(bool))
             {
                 // 复选框提交 "on"，也接受 "1"

@@ -28,7 +28,12 @@ namespace Lanravia
         /// </summary>
         public static long GetLong(string name, long def = 0)
         {
-            return long.TryParse((Get(name) ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : def;
+            return ToLong(Get(name), def);
+        }
+
+        internal static long ToLong(string s, long def)
+        {
+            return long.TryParse((s ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : def;
         }
 
         /// <summary>
@@ -66,8 +71,7 @@ namespace Lanravia
         /// </summary>
         public static long GetLong(string name, long def = 0)
         {
-            var s = HttpContext.Current?.Request?.QueryString[name];
-            return long.TryParse((s ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value) ? value : def;
+            return PostHelper.ToLong(HttpContext.Current?.Request?.QueryString[name], def);
         }
     }
 }

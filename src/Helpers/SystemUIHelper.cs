@@ -144,12 +144,6 @@ namespace Lanravia
             var request = HttpContext.Current?.Request;
             if (request == null) return 0;
             var value = request.RequestContext?.RouteData?.Values["webId"];
-            if (value == null)
-            {
-                var parts = (request.Path ?? "").Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                for (int i = 0; i + 1 < parts.Length && value == null; i++)
-                    if (parts[i].Equals("Manager", StringComparison.OrdinalIgnoreCase) || parts[i].Equals("api", StringComparison.OrdinalIgnoreCase)) value = parts[i + 1];
-            }
             return long.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), out var webId) ? webId : 0;
         }
 

@@ -39,12 +39,7 @@ namespace Lanravia
             {
                 if (item == null || string.IsNullOrEmpty(item.name)) continue;
                 var value = form[item.name];
-                var pi = ObjectExtensions.GetProperty(model, item.name);
-                if (value == null || pi == null) continue;
-                var type = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
-                // 枚举中有只差大小写的名称（text、Text），先按原样匹配
-                if (type.IsEnum && System.Enum.IsDefined(type, value)) model.Set(item.name, System.Enum.Parse(type, value));
-                else model.Set(item.name, value);
+                if (value != null) model.Set(item.name, value);
             }
             return model;
         }
