@@ -33,7 +33,7 @@ namespace Lanravia.Example
             foreach (var change in new UploadFileChange[] { new ChannelLinkUploadFileChange(), new WebInfoLinkUploadFileChange() })
             {
                 var (success, fail) = change.Change();
-                Console.WriteLine($"{change.GetType().Name}: {success} moved, {fail} failed");
+                Console.WriteLine($"{change.GetType().Name}: {success} copied, {fail} failed");
             }
 
             // the log viewer lists its categories

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 namespace Lanravia
 {
     /// <summary>
-    /// 上传根目录变更时由系统调用：把记录引用的文件移到当前上传根目录下并改写路径
+    /// 上传根目录变更时由系统调用：把记录引用的文件复制到当前上传根目录下并改写路径
     /// </summary>
     public abstract class UploadFileChange
     {
@@ -20,7 +20,7 @@ namespace Lanravia
         public abstract (long countSuccess, long countFail) Change();
 
         /// <summary>
-        /// 移动一个文件到 根目录/上传类型/记录ID/ 下；已在根目录下的路径不变；文件不存在时失败并保留原路径
+        /// 复制一个文件到 根目录/上传类型/记录ID/ 下（原文件保留，供其它记录引用；同名文件已存在时另取名，不覆盖）；已在根目录下的路径不变；文件不存在时失败并保留原路径
         /// </summary>
         protected (bool, string) ChangeFilePath(string path, UploadType uploadType, long id)
         {
@@ -31,11 +31,13 @@ namespace Lanravia
             {
                 var source = FileUpload.MapPath(path);
                 if (!File.Exists(source)) return (false, path);
-                var url = root + uploadType + "/" + id + "/" + Path.GetFileName(source);
+                var folder = root + uploadType + "/" + id + "/";
+                var url = folder + Path.GetFileName(source);
+                for (var i = 1; File.Exists(FileUpload.MapPath(url)); i++)
+                    url = folder + Path.GetFileNameWithoutExtension(source) + "_" + i + Path.GetExtension(source);
                 var target = FileUpload.MapPath(url);
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
-                if (File.Exists(target)) File.Delete(target);
-                File.Move(source, target);
+                File.Copy(source, target);
                 return (true, url);
             }
             catch (Exception)

@@ -688,9 +688,8 @@ namespace Lanravia
                             // The Param text may hold the placeholders {realWebId} and {webId}.
                             // For example, Param "cid={realWebId}", with webId 7 resolving to
                             // realWebId 3, becomes "cid=3". The length-error text falls back to
-                            // the raw OnShow, not to the generated prompt, so it can be empty when
-                            // both texts are blank.
-                            op.Creat(li.Title, li.Name, li.DoNetControl).SetParam((li.Param ?? "").Replace("{realWebId}", realWebId + "").Replace("{webId}", webId + "")).SetDefaultValue(li.DefaultValue).SetDisable(li.IsDisabled).SetDisplay(li.IsDisplay).SetOnShow(OnShow, OnShow, li.IsRequired ? OnShow : "").SetInputValidator(new InputValidator(li.FormValidType, li.MinLength + "", li.MaxLength + "", string.IsNullOrWhiteSpace(li.LengthError) ? li.OnShow : li.LengthError));
+                            // the prompt above, so a refusal always has a message.
+                            op.Creat(li.Title, li.Name, li.DoNetControl).SetParam((li.Param ?? "").Replace("{realWebId}", realWebId + "").Replace("{webId}", webId + "")).SetDefaultValue(li.DefaultValue).SetDisable(li.IsDisabled).SetDisplay(li.IsDisplay).SetOnShow(OnShow, OnShow, li.IsRequired ? OnShow : "").SetInputValidator(new InputValidator(li.FormValidType, li.MinLength + "", li.MaxLength + "", string.IsNullOrWhiteSpace(li.LengthError) ? OnShow : li.LengthError));
                             // A ValidList of 0 means no regex rule, so a regex validator is
                             // attached only for non-zero values. This matches the check in Insert
                             // and Update, which requires ValidError whenever ValidList is

@@ -77,7 +77,7 @@ namespace Lanravia.Tests
         }
 
         [Fact]
-        public void UploadRootChangeMovesLinkFiles()
+        public void UploadRootChangeCopiesLinkFiles()
         {
             var site = Site("zh-CN");
             var channel = new LinkChannel { WebInfoId = site.ID, Title = "upload" };
@@ -97,9 +97,29 @@ namespace Lanravia.Tests
             Assert.Equal(root + "a.png", saved.img);
             Assert.Equal("/upload/kept.png", saved.image);
             Assert.Equal("<p><img src=\"" + root + "b.png\"/><img alt='x' src='/old/missing.png'></p>", saved.comment);
-            Assert.True(System.IO.File.Exists(Path.Combine(TestDatabase.Folder, root.TrimStart('/'), "a.png")));
-            Assert.False(System.IO.File.Exists(Path.Combine(TestDatabase.Folder, "old", "a.png")));
+            Assert.Equal("/old/a.png", System.IO.File.ReadAllText(Path.Combine(TestDatabase.Folder, root.TrimStart('/'), "a.png")));
             Assert.True(success >= 2 && fail >= 1);
+        }
+
+        [Fact]
+        public void UploadRootChangeKeepsFilesSharedByCopiesAndNeverOverwrites()
+        {
+            var site = Site("zh-CN");
+            var channel = new LinkChannel { WebInfoId = site.ID, Title = "upload shared file" };
+            LinkChannelServices.Insert(channel);
+            var first = new Link { LinkChannelId = channel.ID, img = File("/old/shared/e.png") };
+            var second = new Link { LinkChannelId = channel.ID, img = "/old/shared/e.png" };
+            LinkServices.Insert(first);
+            LinkServices.Insert(second);
+            var taken = File("/upload/" + UploadType.网站链接图标 + "/" + second.ID + "/e.png");
+
+            new ChannelLinkUploadFileChange().Change();
+            var firstPath = LinkServices.GetModelbyId(first.ID).img;
+            var secondPath = LinkServices.GetModelbyId(second.ID).img;
+            Assert.Equal("/upload/" + UploadType.网站链接图标 + "/" + second.ID + "/e_1.png", secondPath);
+            foreach (var path in new[] { firstPath, secondPath })
+                Assert.Equal("/old/shared/e.png", System.IO.File.ReadAllText(Path.Combine(TestDatabase.Folder, path.TrimStart('/'))));
+            Assert.Equal(taken, System.IO.File.ReadAllText(Path.Combine(TestDatabase.Folder, taken.TrimStart('/'))));
         }
 
         [Fact]

@@ -63,6 +63,8 @@ namespace Lanravia.Tests
 
             var model = new WebInfoLink { WebInfoId = site, LinkChannelId = channel.ID, Title = "", Img = "keep.png" };
             Assert.Equal("标题是必填项", WebInfoLinkManager.Insert(model).showMessage);
+            model.Title = new string('t', 21);
+            Assert.Equal("标题是必填项", WebInfoLinkManager.Insert(model).showMessage);
             model.Title = "t";
             model.Url = "ftp:x";
             Assert.Equal("网址不对", WebInfoLinkManager.Insert(model).showMessage);
