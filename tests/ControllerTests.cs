@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Text;
 using System.Web;
+using System.Web.Http;
 using System.Web.Mvc;
+using System.Web.Routing;
 using Lanravia.BLL;
 using Lanravia.Controllers;
 using Lanravia.DAL;
@@ -90,6 +94,7 @@ namespace Lanravia.Tests
             Assert.Single(grid.rows);
             var c1 = Grid(Api("LinkList", "page=1&rp=20", c => c.LinkList(site, new GetLinkListModel { title = "c" + tag }))).rows.Single();
             var id = (long)c1.id;
+            Assert.Contains("图" + tag, c1.cell);
 
             Assert.Equal("location", Api("LinkEdit", "id=" + id + "&LinkChannelId=" + lid + "&title=d" + tag + "&pid=5&img=/j.png&Status=False", c => c.LinkEdit(site)).content);
             Assert.Equal(5, LinkManager.GetModelbyId(id).pid);
@@ -181,24 +186,23 @@ namespace Lanravia.Tests
         [Fact]
         public void RefusesWithoutAdminOrMenuRight()
         {
-            var page = new PageAdminValidateAttribute("LinkAdd");
-            var api = new ApiAdminValidateAttribute("LinkAdd");
-            foreach (var menus in new[] { new string[0], new[] { "LinkList" } })
-            {
-                TestRequest.Start("/Manager/" + site + "/Link_Manager/LinkAdd", "", "", menus);
-                var context = new ActionExecutingContext();
-                page.OnActionExecuting(context);
-                Assert.Equal(403, ((HttpStatusCodeResult)context.Result).StatusCode);
+            var config = new HttpConfiguration();
+            config.Routes.MapHttpRoute("DefaultApi", "api/{webId}/{controller}/{action}");
+            using (var client = new HttpClient(new HttpServer(config)))
+                foreach (var menus in new[] { new string[0], new[] { "LinkList" } })
+                {
+                    var context = TestRequest.Start("/Manager/" + site + "/Link_Manager/LinkAdd", "", "", menus);
+                    var route = new RouteData();
+                    route.Values["controller"] = "Link_Manager";
+                    route.Values["action"] = "LinkAdd";
+                    ((IController)new Link_ManagerController()).Execute(new RequestContext(new HttpContextWrapper(context), route));
+                    Assert.Equal(403, context.Response.StatusCode);
 
-                var actionContext = new System.Web.Http.Controllers.HttpActionContext();
-                api.OnActionExecuting(actionContext);
-                Assert.Equal(HttpStatusCode.Forbidden, actionContext.Response.StatusCode);
-                Assert.Contains("\"success\":false", actionContext.Response.Content.ReadAsStringAsync().Result);
-            }
-            TestRequest.Start("/Manager/" + site + "/Link_Manager/LinkAdd", "", "", "LinkAdd");
-            var allowed = new ActionExecutingContext();
-            page.OnActionExecuting(allowed);
-            Assert.Null(allowed.Result);
+                    var api = client.PostAsync("http://localhost/api/" + site + "/Link_ApiManager/LinkChannelAdd", new StringContent("Title=" + tag, Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
+                    Assert.Equal(HttpStatusCode.Forbidden, api.StatusCode);
+                    Assert.Contains(menus.Length == 0 ? "请先登录" : "没有权限", api.Content.ReadAsStringAsync().Result);
+                }
+            Assert.Null(LinkChannelManager.GetModelbyName(site, tag));
         }
 
         [Fact]

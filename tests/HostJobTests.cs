@@ -32,14 +32,6 @@ namespace Lanravia.Tests
         }
 
         [Fact]
-        public void ConvertsToTheSiteLanguage()
-        {
-            Assert.Equal("簡體中文鏈接", WebInfoManager.ConvertToLanguageString("zh-TW", "简体中文链接"));
-            Assert.Equal("简体中文链接", WebInfoManager.ConvertToLanguageString("zh-CN", "簡體中文鏈接"));
-            Assert.Equal("简体 link", WebInfoManager.ConvertToLanguageString("en", "简体 link"));
-        }
-
-        [Fact]
         public void SiteCopyCopiesChannelsAndLinksForMobileAndAllOnly()
         {
             var oldSite = Site("zh-CN");

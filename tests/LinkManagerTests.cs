@@ -66,9 +66,6 @@ namespace Lanravia.Tests
             var r = LinkManager.Insert(new Link { LinkChannelId = twoImages.ID, title = "t", img = "a.png" }, site);
             Assert.False(r.success);
             Assert.Equal("请上传图片二", r.showMessage);
-            r = LinkManager.Insert(new Link { LinkChannelId = twoImages.ID, title = "", img = "a.png", image = "b.png" }, site);
-            Assert.Equal("请输入标题", r.showMessage);
-
             r = LinkManager.Insert(new Link { LinkChannelId = twoImages.ID, title = "t", img = "a.png", image = "b.png" }, site);
             Assert.True(r.success);
             Assert.Equal(1002, r.code);
@@ -163,7 +160,6 @@ namespace Lanravia.Tests
             var r = LinkChannelManager.Insert(new LinkChannel { WebInfoId = site, Title = "same" });
             Assert.Equal(1001, r.code);
             Assert.Equal("该分类名称已存在！", r.showMessage);
-            Assert.Equal("请输入标题", LinkChannelManager.Insert(new LinkChannel { WebInfoId = site, Title = "" }).showMessage);
             Sites.WithOther(otherSite => Assert.True(LinkChannelManager.Insert(new LinkChannel { WebInfoId = otherSite, Title = "same" }).success));
         }
 

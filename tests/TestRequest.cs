@@ -10,8 +10,8 @@ using Lanravia.Models;
 namespace Lanravia.Tests
 {
     /// <summary>
-    /// An in-process request: HttpContext.Current over a SimpleWorkerRequest carrying a posted form
-    /// (design.md), signed in as an admin holding the given menu rights.
+    /// An in-process request: HttpContext.Current over a SimpleWorkerRequest carrying a posted form,
+    /// signed in as an admin holding the given menu rights.
     /// </summary>
     public class TestRequest : SimpleWorkerRequest
     {

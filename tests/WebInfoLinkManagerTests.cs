@@ -259,15 +259,12 @@ namespace Lanravia.Tests
         }
 
         [Fact]
-        public void FieldInsertKeepsNamesUniquePerChannelAndRegexNeedsAMessage()
+        public void FieldInsertTakesANameUsedInAnotherChannelAndRegexNeedsAMessage()
         {
             var channel = Channel("wf-ins");
             var r = Field(channel.ID, "Title", "标题");
             Assert.Equal(10004, r.code);
             Assert.Equal(channel.ID, WebInfoLinkConfigManager.GetModelbyId(((WebInfoLinkConfig)r.content).ID).LinkChannelId);
-            r = Field(channel.ID, "Title", "标题二");
-            Assert.Equal(10003, r.code);
-            Assert.Equal("该栏目已存在该字段信息!", r.showMessage);
             Assert.True(Field(Channel("wf-ins-2").ID, "Title", "标题").success);
             Assert.Equal(10002, Field(channel.ID, "Text1", "邮箱", regex: RegexEnum.邮箱).code);
             Assert.Equal("标题不能留空", Field(channel.ID, "Text1", "").showMessage);

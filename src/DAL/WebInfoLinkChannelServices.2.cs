@@ -12,10 +12,6 @@ namespace Lanravia.DAL
     /// </summary>
     public partial class WebInfoLinkChannelServices : MySystemDataServiceBase<WebInfoLinkChannel>
     {
-        #region 数据表名
-
-        #endregion
-
         #region 增
         /// <summary>
         /// 批量增加数据
@@ -30,9 +26,6 @@ namespace Lanravia.DAL
         }
         #endregion
 
-        #region 改
-        #endregion
-
         #region 删
         /// <summary>
         /// 批量删除数据
@@ -44,12 +37,6 @@ namespace Lanravia.DAL
             // The ID list is captured into the delete predicate; an empty list matches no rows.
             return WriteContext.DeleteEntity<WebInfoLinkChannel>(model => idlist.Contains(model.ID));
         }
-        #endregion
-
-        #region 查
-        #endregion
-
-        #region 修改
         #endregion
     }
 }
