@@ -183,12 +183,40 @@ namespace Lanravia.Tests
             Assert.Contains("WebInfoLinkMove", list);
         }
 
+        private static ResultModel Upload(long site, string name, byte[] file)
+        {
+            var body = new MultipartFormDataContent();
+            if (file != null) body.Add(new ByteArrayContent(file), "file", name);
+            TestRequest.Start("/api/" + site + "/FileUpload/UploadImage", body.ReadAsByteArrayAsync().Result, body.Headers.ContentType.ToString(), "LinkList");
+            return new FileUploadController().UploadImage(site);
+        }
+
+        [Fact]
+        public void UploadsAnImageUnderTheUploadRootWithoutOverwriting()
+        {
+            var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+            var first = Upload(site, "a.png", png);
+            var second = Upload(site, "a.png", png);
+            Assert.True(first.success, first.showMessage);
+            foreach (var url in new[] { (string)first.content, (string)second.content })
+            {
+                Assert.StartsWith("/upload/" + Enum.UploadType.网站链接图标 + "/", url);
+                Assert.EndsWith(".png", url);
+                Assert.Equal(png, System.IO.File.ReadAllBytes(System.IO.Path.Combine(TestDatabase.Folder, url.TrimStart('/'))));
+            }
+            Assert.NotEqual(first.content, second.content);
+            var refused = Upload(site, "", null);
+            Assert.Equal(new object[] { false, "请选择要上传的文件！" }, new object[] { refused.success, refused.showMessage });
+            Assert.Contains("class=\"form-upload\" data-for=\"img\" data-url=\"/api/" + site + "/FileUpload/UploadImage\"", Form("LinkAdd", "lid=" + LinkChannelManager.Insert(new LinkChannel { WebInfoId = site, Title = "up" + tag, LinkChannelDisplay = Enum.LinkChannelDisplay.单图和标题 }).content.Get("ID"), c => c.LinkAdd(site)));
+        }
+
         [Fact]
         public void RefusesWithoutAdminOrMenuRight()
         {
             var config = new HttpConfiguration();
             config.Routes.MapHttpRoute("DefaultApi", "api/{webId}/{controller}/{action}");
             using (var client = new HttpClient(new HttpServer(config)))
+            {
                 foreach (var menus in new[] { new string[0], new[] { "LinkList" } })
                 {
                     var context = TestRequest.Start("/Manager/" + site + "/Link_Manager/LinkAdd", "", "", menus);
@@ -202,6 +230,10 @@ namespace Lanravia.Tests
                     Assert.Equal(HttpStatusCode.Forbidden, api.StatusCode);
                     Assert.Contains(menus.Length == 0 ? "请先登录" : "没有权限", api.Content.ReadAsStringAsync().Result);
                 }
+                // the upload needs a signed-in admin only
+                TestRequest.Start("/api/" + site + "/FileUpload/UploadImage");
+                Assert.Equal(HttpStatusCode.Forbidden, client.PostAsync("http://localhost/api/" + site + "/FileUpload/UploadImage", new MultipartFormDataContent()).Result.StatusCode);
+            }
             Assert.Null(LinkChannelManager.GetModelbyName(site, tag));
         }
 

@@ -25,11 +25,13 @@ namespace Lanravia.Tests
         private static readonly object OwnConfig = ConfigSystem.GetValue(null);
 
         private readonly byte[] body;
+        private readonly string contentType;
 
-        private TestRequest(string path, string query, string form)
+        private TestRequest(string path, string query, byte[] body, string contentType)
             : base("/", Path.GetTempPath(), path.TrimStart('/'), query, new StringWriter())
         {
-            body = Encoding.UTF8.GetBytes(form ?? "");
+            this.body = body;
+            this.contentType = contentType;
         }
 
         /// <summary>
@@ -37,7 +39,20 @@ namespace Lanravia.Tests
         /// </summary>
         public static HttpContext Start(string path, string query = "", string form = "", params string[] menus)
         {
-            var context = new HttpContext(new TestRequest(path, query, form));
+            return Start(new TestRequest(path, query, Encoding.UTF8.GetBytes(form ?? ""), "application/x-www-form-urlencoded; charset=utf-8"), path, menus);
+        }
+
+        /// <summary>
+        /// Starts a request posting a body of the given content type (e.g. multipart/form-data).
+        /// </summary>
+        public static HttpContext Start(string path, byte[] body, string contentType, params string[] menus)
+        {
+            return Start(new TestRequest(path, "", body, contentType), path, menus);
+        }
+
+        private static HttpContext Start(TestRequest request, string path, string[] menus)
+        {
+            var context = new HttpContext(request);
             ConfigSystem.SetValue(null, OwnConfig);
             // the site id of the route (Manager/{webId}/... or api/{webId}/...)
             context.Request.RequestContext.RouteData.Values["webId"] = path.Split('/')[2];
@@ -58,7 +73,7 @@ namespace Lanravia.Tests
 
         public override string GetKnownRequestHeader(int index)
         {
-            if (index == HeaderContentType && body.Length > 0) return "application/x-www-form-urlencoded; charset=utf-8";
+            if (index == HeaderContentType && body.Length > 0) return contentType;
             if (index == HeaderContentLength) return body.Length.ToString();
             return base.GetKnownRequestHeader(index);
         }

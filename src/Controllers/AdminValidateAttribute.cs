@@ -24,10 +24,15 @@ namespace Lanravia.Models
     }
 
     /// <summary>
-    /// 后台接口的权限：没有登录的管理员或管理员没有菜单权限 menu 时返回 403 和 success 为 false 的 ResultModel（JSON）
+    /// 后台接口的权限：没有登录的管理员或管理员没有菜单权限 menu 时返回 403 和 success 为 false 的 ResultModel（JSON）；
+    /// 不给 menu 时只要求管理员登录
     /// </summary>
     public class ApiAdminValidateAttribute : System.Web.Http.Filters.ActionFilterAttribute
     {
+        public ApiAdminValidateAttribute()
+        {
+        }
+
         public ApiAdminValidateAttribute(string menu)
         {
             Menu = menu;
@@ -55,7 +60,7 @@ namespace Lanravia.Models
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             if (admin == null || admin.UserModel == null)
                 return new ResultModel("AdminValidate").Set(false, 401, "请先登录！");
-            var result = AdminHelper.CheckMenus(admin.UserModel, menu);
+            var result = menu == null ? new ResultModel("AdminValidate").Set(true, 0, "") : AdminHelper.CheckMenus(admin.UserModel, menu);
             if (!result.success) result.Set(false, 403, "没有权限！");
             return result;
         }

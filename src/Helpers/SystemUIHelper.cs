@@ -129,6 +129,9 @@ namespace Lanravia
                 else
                 {
                     sb.Append("<input type=\"" + (item.control == DoNetControl.number ? "number" : "text") + "\"" + attrs + " value=\"" + Attr(value) + "\" size=\"60\" />");
+                    // 图片：路径框旁的文件选择，选中即上传，返回的地址填入路径框
+                    if (item.control == DoNetControl.image)
+                        sb.Append(" <input type=\"file\" accept=\"image/*\" class=\"form-upload\" data-for=\"" + Attr(item.name) + "\" data-url=\"" + Attr(ApiUrl("FileUpload", "UploadImage")) + "\" />");
                 }
                 sb.Append(" <span class=\"tip\">" + Html(tip) + "</span></div>" + Environment.NewLine);
             }

@@ -31,9 +31,10 @@
         if (time > 0) setTimeout(close, time * 1000);
     };
 
-    // 提交表单数据；失败的请求（如 403）也交回其 ResultModel
+    // 提交表单数据（FormData 时以 multipart 提交）；失败的请求（如 403）也交回其 ResultModel
     function post(url, data, done) {
-        $.ajax({ type: 'POST', url: url, data: data, dataType: 'json' }).done(done).fail(function (xhr) {
+        var multipart = data instanceof FormData;
+        $.ajax({ type: 'POST', url: url, data: data, dataType: 'json', processData: !multipart, contentType: multipart ? false : 'application/x-www-form-urlencoded; charset=UTF-8' }).done(done).fail(function (xhr) {
             var result = null;
             try { result = JSON.parse(xhr.responseText); } catch (e) { }
             done(result && typeof result.success === 'boolean' ? result : { success: false, showMessage: xhr.status + ' ' + xhr.statusText });
@@ -136,6 +137,17 @@
 
     // 表单：提交到接口，显示结果；content 为 "location" 时回到列表，为 "?lid=N" 时以该分类重新打开本页
     function initForm(form) {
+        // 图片：选中的文件上传后，其地址填入路径框（data-for）
+        form.find('input.form-upload').on('change', function () {
+            var input = this, data = new FormData();
+            if (!input.files.length) return;
+            data.append('file', input.files[0]);
+            post($(input).data('url'), data, function (result) {
+                input.value = '';
+                if (result.success) form.find('[name="' + $(input).data('for') + '"]').val(result.content);
+                else Alert(result.showMessage, 3, '', false, 'error');
+            });
+        });
         form.on('submit', function (e) {
             e.preventDefault();
             var button = form.find('button[type=submit]').prop('disabled', true);
