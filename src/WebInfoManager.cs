@@ -35,13 +35,7 @@ namespace Lanravia
         /// </summary>
         public static WebInfo GetModelbyCacheId(long id)
         {
-            var model = (WebInfo)CacheHelper.Get(Command + "_" + id);
-            if (model == null)
-            {
-                model = WebInfoServices.GetModelbyId(id);
-                CacheHelper.Set(Command + "_" + id, model);
-            }
-            return model;
+            return CacheHelper.GetOrSet(Command + "_" + id, () => WebInfoServices.GetModelbyId(id));
         }
 
         /// <summary>

@@ -11,8 +11,8 @@ namespace Lanravia.BLL
         public override (long, long) Change()
         {
             long success = 0, error = 0;
-            // Paths that already start with this root are treated as moved and skipped, so running
-            // the pass again does not move them twice.
+            // Paths that already start with this root are treated as done and skipped, so running
+            // the pass again does not copy them twice.
             var rootUrl = Lanravia.UploadHelper.FileUpload.GetRootUrl();
 
             var list = LinkManager.GetAllList();
@@ -27,7 +27,7 @@ namespace Lanravia.BLL
                         var c = ChangeFilePath(model.img, Enum.UploadType.网站链接图标, model.ID);
                         if (c.Item1)
                         {
-                            // The stored path is replaced only when the move succeeded; on failure
+                            // The stored path is replaced only when the copy succeeded; on failure
                             // the old path stays and only the error count rises.
                             model.img = c.Item2;
                             success++;

@@ -51,7 +51,7 @@ namespace Lanravia.BLL
 
                         // The stored value is written back even when the conversion fails.
                         var (success, result) = ChangeDotNetControl(wuaItem.DoNetControl, wac.Get(wuaItem.Name, ""), wac.ID);
-                        // The link is saved when any of its fields moved, whatever the later fields do.
+                        // The link is saved when any of its fields was copied, whatever the later fields do.
                         change |= success;
                         wac.Set(wuaItem.Name, result);
 

@@ -18,8 +18,7 @@ namespace Lanravia
         /// </summary>
         public static string GetStringValue<TKey, TValue>(this IDictionary<TKey, TValue> dic, TKey key)
         {
-            if (dic == null || key == null) return string.Empty;
-            return dic.TryGetValue(key, out var value) ? (value?.ToString() ?? string.Empty) : string.Empty;
+            return dic.Lanravia_GetOrDefault(key)?.ToString() ?? string.Empty;
         }
     }
 }

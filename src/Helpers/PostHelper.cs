@@ -42,7 +42,7 @@ namespace Lanravia
         public static List<long> GetLongList(string name, char separator)
         {
             var list = new List<long>();
-            foreach (var s in (Get(name) ?? "").Split(new[] { separator, ',' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (var s in (Get(name) ?? "").Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries))
             {
                 if (long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value)) list.Add(value);
             }

@@ -293,10 +293,6 @@ namespace Lanravia
             /// 留空时的提示；不为空时该项不能留空
             /// </summary>
             public string onEmpty { get; set; } = string.Empty;
-            /// <summary>
-            /// 验证通过的提示
-            /// </summary>
-            public string onCorrect { get; set; }
             public InputValidator inputValidator { get; set; }
             public RegexValidator regexValidator { get; set; }
             public bool disabled { get; set; }
@@ -327,7 +323,6 @@ namespace Lanravia
                 this.onShow = show ?? string.Empty;
                 this.onFocus = focus ?? string.Empty;
                 this.onEmpty = empty ?? string.Empty;
-                this.onCorrect = correct;
                 return this;
             }
 
