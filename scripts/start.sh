@@ -14,7 +14,7 @@ RUN="$ROOT/run"
 "$ROOT/scripts/stop.sh" 2>/dev/null || true
 mkdir -p "$RUN/tmp" "$SITE/App_Data"
 [ "$(id -u)" = 0 ] && DROP_USER="" || DROP_USER="/^user /d;"
-sed -e "$DROP_USER s#@USER@#$(id -un)#g; s#@GROUP@#$(id -gn)#g; s#@RUN@#$RUN#g; s#@SITE@#$SITE#g; s#@HTTP_PORT@#$HTTP_PORT#g; s#@FASTCGI_PORT@#$FASTCGI_PORT#g" \
+sed -e "$DROP_USER s#@RUN@#$RUN#g; s#@SITE@#$SITE#g; s#@HTTP_PORT@#$HTTP_PORT#g; s#@FASTCGI_PORT@#$FASTCGI_PORT#g" \
     "$ROOT/deploy/nginx.conf.in" > "$RUN/nginx.conf"
 # ASP.NET keeps its compile cache in TMPDIR; e_sqlite3 is found next to the assemblies in bin/.
 TMPDIR="$RUN/tmp" LD_LIBRARY_PATH="$SITE/bin" MONO_IOMAP=all nohup fastcgi-mono-server4 \
