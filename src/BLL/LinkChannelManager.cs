@@ -465,6 +465,7 @@ namespace Lanravia.BLL
         {
             var r = new ResultModel(Command);
             IList<LinkChannel> lcList;
+            var ok = true;
             // With a non-empty id list only those channels are recounted; a null or empty list
             // recounts every channel, with one link count query per channel.
             if(idList!=null && idList.Count > 0)
@@ -476,7 +477,7 @@ namespace Lanravia.BLL
                     {
                         lcc.Count = LinkManager.GetCount(m => m.LinkChannelId == lcc.ID);
                     }
-                    LinkChannelServices.Update(lcList);
+                    ok = LinkChannelServices.Update(lcList);
                 }
             }
             else
@@ -488,11 +489,12 @@ namespace Lanravia.BLL
                     {
                         lcc.Count = LinkManager.GetCount(m => m.LinkChannelId == lcc.ID);
                     }
-                    LinkChannelServices.Update(lcList);
+                    ok = LinkChannelServices.Update(lcList);
                 }
             }
-            // Always reports success, whatever the two Update calls return.
-            r.Set(true, 1000, "更新成功！");
+            // The cached channels carry the count, so they are cleared; a failed update is reported.
+            RemoveCache(0);
+            r.Set(ok, ok ? 1000 : 1001, ok ? "更新成功！" : "更新失败！");
 
             return r;
         }

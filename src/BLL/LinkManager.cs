@@ -395,8 +395,7 @@ namespace Lanravia.BLL
             }
             if (LinkServices.InsertList(idlist2))
             {
-                // Unlike insert and delete, the channel counts are not refreshed here, only the
-                // cached lists.
+                Lanravia.BLL.LinkChannelManager.UpdateCount(idlist2.Select(m => m.LinkChannelId).ToList());
                 RemoveCache();
                 result.Set(true, 5003, "操作成功！");
             }

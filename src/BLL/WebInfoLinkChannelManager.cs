@@ -435,6 +435,7 @@ namespace Lanravia.BLL
         public static ResultModel UpdateCount(IList<long> idList = null)
         {
             ResultModel result = new ResultModel(Command, 0, false);
+            bool ok = true;
             // A null or empty list recounts every category; otherwise only the listed ones are
             // recounted.
             if (idList != null && idList.Count > 0)
@@ -450,7 +451,7 @@ namespace Lanravia.BLL
                     }
                     // The counts are saved without clearing the cache, so the cached dictionary
                     // list is not refreshed here.
-                    WebInfoLinkChannelServices.Update(ls);
+                    ok = WebInfoLinkChannelServices.Update(ls);
                 }
             }
             else
@@ -462,11 +463,11 @@ namespace Lanravia.BLL
                     {
                         lcc.Count = WebInfoLinkManager.GetCount(m => m.LinkChannelId == lcc.ID);
                     }
-                    WebInfoLinkChannelServices.Update(ls);
+                    ok = WebInfoLinkChannelServices.Update(ls);
                 }
             }
-            // Reports success even when no category was found or updated.
-            result.Set(true, 1000, "更新成功！", null);
+            // Reports success when no category was found, and failure when the update fails.
+            result.Set(ok, ok ? 1000 : 1001, ok ? "更新成功！" : "更新失败！", null);
             return result;
         }
 

@@ -281,6 +281,7 @@ namespace Lanravia.BLL
             }
             if (WebInfoLinkServices.InsertList(addlist))
             {
+                WebInfoLinkChannelManager.UpdateCount(addlist.Select(m => m.LinkChannelId).ToList());
                 //关闭缓存                
                 RemoveCache(webId);
                 rs.Set(true, 5003, "操作成功！");
